@@ -1,0 +1,10 @@
+#cfg.app.name="{APP}"
+#cfg.http.port={HTTP-PORT}
+#cfg.http.server="{HTTP-SERVER}"
+#cfg.http.path="{HTTP-PATH}"
+#cfg.mqtt.port={MQTT-PORT}
+#cfg.mqtt.server="{MQTT-SERVER}"
+#cfg.mqtt.username="{MQTT-USERNAME}"
+#cfg.mqtt.password="{MQTT-PASSWORD}"
+#cfg.gsm.apn.mode={APN-MODE}
+#cfg.gsm.apn.name="{APN}"
