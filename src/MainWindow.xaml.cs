@@ -48,6 +48,7 @@ namespace My3SCD
 
         private void Create_Click(object sender, RoutedEventArgs e)
         {
+            if (worker.IsBusy) return;
             view.Password = password.Password;
             worker.RunWorkerAsync();
         }
