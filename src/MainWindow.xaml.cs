@@ -80,7 +80,7 @@ namespace My3SCD
                 mk.Prepare(view.Path);
                 if (Directory.GetFiles(view.Path).Length != 0) throw new Exception("The folder must be empty!");
                 worker.ReportProgress(2, "Login...");
-                mk.credentials(view.Username, view.Password, view.IMEI, view.Code);
+                mk.Credentials(view.Username, view.Password, view.IMEI, view.Code);
                 worker.ReportProgress(3, "Content...");
                 mk.Content();
                 worker.ReportProgress(4, "Configuration...");

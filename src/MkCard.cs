@@ -16,7 +16,7 @@ namespace My3SCD
             this.source = source;
         }
 
-        public void credentials(string username, string password, string imei, string code)
+        public void Credentials(string username, string password, string imei, string code)
         {
             device = setup.Credentials(username, password, imei);
             if (!device.Verify(code)) throw new Exception("Invalid activation code!");

@@ -25,7 +25,7 @@ namespace My3SCD.Tests
         public void CreateCopiesCardFilesAndWritesDefTagWithApn()
         {
             var mk = Card(out var folder);
-            mk.credentials(User, Pass, "356938035643809", "43809-a7k2q");
+            mk.Credentials(User, Pass, "356938035643809", "43809-a7k2q");
             mk.Content();
             mk.Configuration("internet.example");
 
@@ -41,7 +41,7 @@ namespace My3SCD.Tests
         public void ConfigurationWithoutApnDropsApnLine()
         {
             var mk = Card(out var folder);
-            mk.credentials(User, Pass, "490154203237518", "37518-Z9M4T");
+            mk.Credentials(User, Pass, "490154203237518", "37518-Z9M4T");
             mk.Configuration("");
 
             var tag = File.ReadAllText(Path.Combine(folder, "def.tag"));
@@ -57,7 +57,7 @@ namespace My3SCD.Tests
         public void CredentialsRefused(string password, string imei, string code, string message)
         {
             var mk = Card(out _);
-            Assert.Equal(message, Assert.Throws<Exception>(() => mk.credentials(User, password, imei, code)).Message);
+            Assert.Equal(message, Assert.Throws<Exception>(() => mk.Credentials(User, password, imei, code)).Message);
         }
     }
 }
